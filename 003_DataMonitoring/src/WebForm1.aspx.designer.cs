@@ -1,0 +1,11 @@
+namespace Data_Monitoring
+{
+    public partial class WebForm1
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.DataVisualization.Charting.Chart chartMeasurementData;
+
+        protected global::System.Web.UI.WebControls.GridView gridViewMeasurementData;
+    }
+}
