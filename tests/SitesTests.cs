@@ -15,7 +15,11 @@ public sealed class Stack : IDisposable
     {
         for (int i = 0; !Ready(); i++)
         {
-            if (i == 120) throw new TimeoutException("The sites did not start.");
+            if (i == 120)
+            {
+                Dispose();
+                throw new TimeoutException("The sites did not start.");
+            }
             Thread.Sleep(1000);
         }
     }
@@ -62,12 +66,12 @@ public class SitesTests : IClassFixture<Stack>
     }
 
     [Fact]
-    public void RequestsWithoutNameOrWithBadValueSaveNothing()
+    public async Task RequestsWithoutNameOrWithBadValueSaveNothing()
     {
         Get(4, "?name=TC01-1&value=24");
         int lastId = Grid().Last().Id;
         Assert.Contains("value=\"27.5\"", Get(4, "?value=27.5"));
-        Assert.Equal(HttpStatusCode.InternalServerError, http.GetAsync("http://127.0.0.1:8004/WebForm1.aspx?name=TC01-1&value=abc").Result.StatusCode);
+        Assert.Equal(HttpStatusCode.InternalServerError, (await http.GetAsync("http://127.0.0.1:8004/WebForm1.aspx?name=TC01-1&value=abc")).StatusCode);
         Get(4, "?name=TC01-1&value=24");
         Assert.Equal(lastId + 1, Grid().Last().Id);
     }
