@@ -45,7 +45,7 @@ static class Program
                     {
                         case 0x12: PreLogin(writer); break;
                         case 0x10: Login(writer); break;
-                        case 0x01: Batch(writer, Encoding.Unicode.GetString(payload, BitConverter.ToInt32(payload), payload.Length - BitConverter.ToInt32(payload))); break;
+                        case 0x01: Batch(writer, payload); break;
                         case 0x03: Rpc(writer, payload); break;
                         default: Error(writer, "Unsupported request type " + type); break;
                     }
@@ -99,8 +99,10 @@ static class Program
         Done(w, 0xFD, 0, 0);
     }
 
-    static void Batch(BinaryWriter w, string sql)
+    static void Batch(BinaryWriter w, byte[] payload)
     {
+        int headers = BitConverter.ToInt32(payload);
+        string sql = Encoding.Unicode.GetString(payload, headers, payload.Length - headers);
         Match match = Select.Match(sql);
         if (!match.Success)
         {

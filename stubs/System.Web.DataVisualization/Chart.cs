@@ -58,7 +58,7 @@ namespace System.Web.UI.DataVisualization.Charting
         protected override void Render(HtmlTextWriter writer)
         {
             Axis axisY = ChartAreas[0].AxisY;
-            writer.Write("<svg id=\"" + ClientID + "\" width=\"300\" height=\"300\">");
+            writer.Write("<svg id=\"" + ClientID + "\" width=\"" + Size + "\" height=\"" + Size + "\">");
             foreach (Series series in Series.Where(s => s.ChartType == SeriesChartType.Line && s.Points.Count > 0))
             {
                 double minX = series.Points.Min(p => p[0]), rangeX = series.Points.Max(p => p[0]) - minX;
