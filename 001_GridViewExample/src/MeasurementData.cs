@@ -31,47 +31,48 @@ namespace GridView_Example
             List<MeasurementData> ListMeasurementData = new List<MeasurementData>();
 
             //Create a SQLConnection Object
-            SqlConnection con = new SqlConnection(connectionString);
-
-            // Create a SQLstatement
-            string selectStatement = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
-
-            // open the SQL connection
-            con.Open();
-
-            //Create a SQLCommand Object called comand
-            SqlCommand command = new SqlCommand(selectStatement, con);
-
-            // Create a SQLDataReader Object called reader to hold the result set (aka rows) of records
-            SqlDataReader reader = command.ExecuteReader();
-
-            //Iterate through each row of the result set with a while loop 
-            if (reader != null)
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
-                // Each column is converted by name, so renaming a column in the query breaks these
-                // lines at run time.
-                while (reader.Read())
+
+                // Create a SQLstatement
+                string selectStatement = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
+
+                // open the SQL connection
+                con.Open();
+
+                //Create a SQLCommand Object called comand
+                SqlCommand command = new SqlCommand(selectStatement, con);
+
+                // Create a SQLDataReader Object called reader to hold the result set (aka rows) of records
+                SqlDataReader reader = command.ExecuteReader();
+
+                //Iterate through each row of the result set with a while loop 
+                if (reader != null)
                 {
-                    // Create a new temporary instance of the Measurement Data object called m
-                    MeasurementData m = new MeasurementData();
-                    // populate the MeasurementDataId property of the temporary object 'm' 
+                    // Each column is converted by name, so renaming a column in the query breaks these
+                    // lines at run time.
+                    while (reader.Read())
+                    {
+                        // Create a new temporary instance of the Measurement Data object called m
+                        MeasurementData m = new MeasurementData();
+                        // populate the MeasurementDataId property of the temporary object 'm' 
 
-                    // reader["MeasurementDataId"] is a reference to the Result set from the SQL statement (the individual column called MeasurementDataId 
-                    // it is converted from its original data type into the datatype that the property returns
-                    m.MeasurementDataId = Convert.ToInt32(reader["MeasurementDataId"]);
-                    // A NULL column value comes back as DBNull, which Convert cannot turn into a
-                    // DateTime or double, so such a row throws.
-                    m.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
-                    m.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);                 
+                        // reader["MeasurementDataId"] is a reference to the Result set from the SQL statement (the individual column called MeasurementDataId 
+                        // it is converted from its original data type into the datatype that the property returns
+                        m.MeasurementDataId = Convert.ToInt32(reader["MeasurementDataId"]);
+                        // A NULL column value comes back as DBNull, which Convert cannot turn into a
+                        // DateTime or double, so such a row throws.
+                        m.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
+                        m.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);                 
 
-                    // Add the m temporary class instance into the ListMeasurementData object
-                    ListMeasurementData.Add(m);
-                }
+                        // Add the m temporary class instance into the ListMeasurementData object
+                        ListMeasurementData.Add(m);
+                    }
 
-             }
+                 }
 
-            // Reached only when reading succeeds; an exception above leaves the connection open.
-            con.Close();
+                con.Close();
+            }
             return ListMeasurementData;
         }
     }

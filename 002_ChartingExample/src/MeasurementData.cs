@@ -22,30 +22,31 @@ namespace Charting_Example
             string connectionString = ConfigurationManager.ConnectionStrings["DatabaseConnectionString"].ConnectionString;
 
             List<MeasurementData> alMeasurementData = new List<MeasurementData>();
-            SqlConnection con = new SqlConnection(connectionString);
-            string strSelect = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
-
-            con.Open();
-            SqlCommand cmd = new SqlCommand(strSelect, con);
-            SqlDataReader reader = cmd.ExecuteReader();
-
-            // The list stays empty when no rows match.
-            if (reader != null)
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
-                while (reader.Read())
+                string strSelect = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
+
+                con.Open();
+                SqlCommand cmd = new SqlCommand(strSelect, con);
+                SqlDataReader reader = cmd.ExecuteReader();
+
+                // The list stays empty when no rows match.
+                if (reader != null)
                 {
-                    MeasurementData md = new MeasurementData();
-                    // Convert throws if a column holds DBNull, so a null value aborts the read.
-                    md.MeasurementDataId = Convert.ToInt32(reader["MeasurementDataId"]);
-                    md.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
-                    md.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);
+                    while (reader.Read())
+                    {
+                        MeasurementData md = new MeasurementData();
+                        // Convert throws if a column holds DBNull, so a null value aborts the read.
+                        md.MeasurementDataId = Convert.ToInt32(reader["MeasurementDataId"]);
+                        md.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
+                        md.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);
 
-                    alMeasurementData.Add(md);
+                        alMeasurementData.Add(md);
+                    }
                 }
-            }
 
-            // Skipped if any read or conversion throws, leaving the connection open.
-            con.Close();
+                con.Close();
+            }
 
             return alMeasurementData;
         }

@@ -21,28 +21,30 @@ namespace Data_Monitoring
         {
             string connString = ConfigurationManager.ConnectionStrings["DatabaseConnectionString"].ConnectionString;
             List<MeasurementData> MeasurementsInfo = new List<MeasurementData>();
-            SqlConnection conn = new SqlConnection(connString);
-            // Only rows named 'TC01-1' are read, in whatever order the database returns them,
-            // since the query has no ORDER BY.
-            string sqlQuery = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
-            conn.Open();
-            SqlCommand cmd = new SqlCommand(sqlQuery, conn);
-            SqlDataReader reader = cmd.ExecuteReader();
-            // An empty result gives an empty list, not null.
-            if (reader != null)
+            using (SqlConnection conn = new SqlConnection(connString))
             {
-                while (reader.Read())
+                // Only rows named 'TC01-1' are read, in whatever order the database returns them,
+                // since the query has no ORDER BY.
+                string sqlQuery = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
+                conn.Open();
+                SqlCommand cmd = new SqlCommand(sqlQuery, conn);
+                SqlDataReader reader = cmd.ExecuteReader();
+                // An empty result gives an empty list, not null.
+                if (reader != null)
                 {
-                    MeasurementData measurementObject = new MeasurementData();
-                    // Convert throws on a DBNull column, so a null in any of these three fields
-                    // aborts the whole load.
-                    measurementObject.MeasurementDataId = Convert.ToInt32(reader["MeasurementDataId"]);
-                    measurementObject.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
-                    measurementObject.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);
-                    MeasurementsInfo.Add(measurementObject);
+                    while (reader.Read())
+                    {
+                        MeasurementData measurementObject = new MeasurementData();
+                        // Convert throws on a DBNull column, so a null in any of these three fields
+                        // aborts the whole load.
+                        measurementObject.MeasurementDataId = Convert.ToInt32(reader["MeasurementDataId"]);
+                        measurementObject.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
+                        measurementObject.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);
+                        MeasurementsInfo.Add(measurementObject);
+                    }
                 }
+                conn.Close();
             }
-            conn.Close();
             return MeasurementsInfo;
         }
 
