@@ -21,7 +21,7 @@ namespace MeasurementAPI
                 SaveData(measurementName, measurementValue);
             }
             txtMeasurementName.Text = measurementName;
-            // Formatted with the current culture, matching how line 16 parses.
+            // Formatted with the current culture, matching how the value is parsed above.
             txtMeasurementValue.Text = measurementValue.ToString();
         }
 
