@@ -21,7 +21,7 @@ namespace Charting_Example
             // entry.
             string connectionString = ConfigurationManager.ConnectionStrings["DatabaseConnectionString"].ConnectionString;
 
-            List<MeasurementData> alMeasurementData = new List<MeasurementData>();
+            List<MeasurementData> measurementDataList = new List<MeasurementData>();
             using (SqlConnection con = new SqlConnection(connectionString))
             {
                 string strSelect = "select MeasurementDataId, MeasurementTimeStamp, MeasurementValue from GetMeasurementData where MeasurementName ='TC01-1'";
@@ -41,14 +41,14 @@ namespace Charting_Example
                         md.MeasurementTimeStamp = Convert.ToDateTime(reader["MeasurementTimeStamp"]);
                         md.MeasurementValue = Convert.ToDouble(reader["MeasurementValue"]);
 
-                        alMeasurementData.Add(md);
+                        measurementDataList.Add(md);
                     }
                 }
 
                 con.Close();
             }
 
-            return alMeasurementData;
+            return measurementDataList;
         }
     }
 }

@@ -25,18 +25,18 @@ namespace Charting_Example
             chartMeasurementData.Series["MeasurementData"].ChartType = SeriesChartType.Line;
 
             // Adding specified values for the y axis
-            ChartArea CA = chartMeasurementData.ChartAreas[0];
+            ChartArea chartArea = chartMeasurementData.ChartAreas[0];
             // Values outside 20 to 30 are clipped at the plot edge, e.g. 31.5 is not shown.
-            CA.AxisY.Minimum = 20;
-            CA.AxisY.Maximum = 30;
+            chartArea.AxisY.Minimum = 20;
+            chartArea.AxisY.Maximum = 30;
 
             // Getting values to plot from the Database
-            List<MeasurementData> alMeasurementData = new List<MeasurementData>();
+            List<MeasurementData> measurementDataList = new List<MeasurementData>();
 
             MeasurementData md = new MeasurementData();
-            alMeasurementData = md.GetMeasurementData();
+            measurementDataList = md.GetMeasurementData();
 
-            foreach (MeasurementData item in alMeasurementData)
+            foreach (MeasurementData item in measurementDataList)
             {
                 // X is the row id, not the timestamp, so gaps in ids show as uneven spacing.
                 chartMeasurementData.Series["MeasurementData"].Points.AddXY(item.MeasurementDataId, item.MeasurementValue);
